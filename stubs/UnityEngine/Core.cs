@@ -1,7 +1,9 @@
 // Stand-in for Unity's engine (UnityEngine), which doesn't run here: objects, components and
 // their lifecycle, as shared/design.md describes. Only the members that the scripts call.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 #pragma warning disable 660, 661
 namespace UnityEngine
@@ -31,8 +33,8 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        // Copies the object (or the component's object) with its components' field values, at
-        // the given place; children aren't copied. Returns the copy of what it was given.
+        // Copies the object (or the component's object) with its components' public field values,
+        // as Unity serializes them, the others as newly made; children aren't copied. Returns the copy of what it was given.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -44,9 +46,12 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             foreach (Component component in source.components.Skip(1))
             {
-                Component clone = (Component)component.MemberwiseClone();
+                Component clone = (Component)Activator.CreateInstance(component.GetType());
+                foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    field.SetValue(clone, field.GetValue(component));
+                }
                 clone.gameObject = copy;
-                clone.awake = clone.started = false;
                 copy.components.Add(clone);
             }
             Player.Wake(copy);
