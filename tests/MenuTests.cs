@@ -1,0 +1,63 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : SceneTest
+{
+    public MenuTests()
+    {
+        load("Menu");
+    }
+
+    [Fact]
+    public void ShopButtonPlaysItsSoundAndLoadsAtTheEndOfTheFrame()
+    {
+        Player.Click(find("Shop"));
+        Player.Frame();
+        Assert.Equal("Shop", Application.loadedLevelName);
+        Assert.Contains("sound: click", output.ToString());
+    }
+
+    [Fact]
+    public void PlayFadesOutLoadsTheRunnerFadesInAndGoes()
+    {
+        Player.Click(find("Play"));
+        Player.Frame();
+        Assert.Contains("sound: click", output.ToString());
+        Player.Wait(1.2f);
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.InRange(GUI.color.a, 0.9f, 0.99f);
+        Player.Wait(0.1f);
+        Assert.Equal("Runner", Application.loadedLevelName);
+        Assert.NotNull(find("Fade(Clone)"));
+        Player.Wait(1.3f);
+        Assert.Equal(0, GUI.color.a);
+        Assert.Null(find("Fade(Clone)"));
+    }
+
+    [Fact]
+    public void OptionsShowsItsPanel()
+    {
+        Assert.False(find("OptionsPanel").activeSelf);
+        Player.Click(find("Options"));
+        Player.Frame();
+        Assert.True(find("OptionsPanel").activeSelf);
+    }
+
+    [Fact]
+    public void SoundSpriteCallsBackOncePerPressAndShowsItsSmallCopyWhilePressed()
+    {
+        touch(3, -3);
+        Assert.Equal(0, count("sound button touched"));
+        touch(0, -3);
+        touch(0.5f, -3, TouchPhase.Moved);
+        Assert.Equal(1, count("sound: sound"));
+        Assert.Equal(1, count("sound button touched"));
+        Assert.False(find("Sound").GetComponent<SpriteRenderer>().enabled);
+        Assert.True(find("Sound_small").GetComponent<SpriteRenderer>().enabled);
+        touch(0.5f, -3, TouchPhase.Ended);
+        Assert.True(find("Sound").GetComponent<SpriteRenderer>().enabled);
+        Assert.False(find("Sound_small").GetComponent<SpriteRenderer>().enabled);
+        touch(0, -3);
+        Assert.Equal(2, count("sound button touched"));
+    }
+}
