@@ -11,8 +11,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void ShopButtonPlaysItsSoundAndLoadsAtTheEndOfTheFrame()
     {
-        Player.Click(find("Shop"));
-        Player.Frame();
+        click("Shop");
         Assert.Equal("Shop", Application.loadedLevelName);
         Assert.Contains("sound: click", output.ToString());
     }
@@ -20,8 +19,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void PlayFadesOutLoadsTheRunnerFadesInAndGoes()
     {
-        Player.Click(find("Play"));
-        Player.Frame();
+        click("Play");
         Assert.Contains("sound: click", output.ToString());
         Player.Wait(1.2f);
         Assert.Equal("Menu", Application.loadedLevelName);
@@ -38,8 +36,7 @@ public class MenuTests : SceneTest
     public void OptionsShowsItsPanel()
     {
         Assert.False(find("OptionsPanel").activeSelf);
-        Player.Click(find("Options"));
-        Player.Frame();
+        click("Options");
         Assert.True(find("OptionsPanel").activeSelf);
     }
 

@@ -26,6 +26,12 @@ public abstract class SceneTest
         return Scenes.find(path);
     }
 
+    protected static void click(string name)
+    {
+        Player.Click(find(name));
+        Player.Frame();
+    }
+
     // A touch at a world point.
     protected static void touch(float x, float y, TouchPhase phase = TouchPhase.Began)
     {

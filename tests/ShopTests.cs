@@ -5,12 +5,6 @@ using Xunit;
 
 public class ShopTests : SceneTest
 {
-    private static void click(string name)
-    {
-        Player.Click(find(name));
-        Player.Frame();
-    }
-
     private static string coins()
     {
         return find("Coins").GetComponent<Text>().text;
