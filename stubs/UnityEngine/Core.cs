@@ -34,7 +34,8 @@ namespace UnityEngine
         }
 
         // Copies the object (or the component's object) with its components' public field values,
-        // as Unity serializes them, the others as newly made; children aren't copied. Returns the copy of what it was given.
+        // as Unity serializes them, the others as newly made; children aren't copied. Returns the
+        // copy of what it was given.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
