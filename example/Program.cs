@@ -11,8 +11,7 @@ public static class Program
     public static void Main()
     {
         Scenes.register();
-        Application.LoadLevel("Menu");
-        Player.Frame();
+        Scenes.load("Menu");
         Console.WriteLine("level Menu; commands: load, touch, drag, release, click, wait, coins, show");
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -40,10 +39,7 @@ public static class Program
                 {
                     return "no such scene: " + argument;
                 }
-                // The frame that loads the level, then the scene's first frame.
-                Application.LoadLevel(argument);
-                Player.Frame();
-                Player.Frame();
+                Scenes.load(argument);
                 return "level " + Application.loadedLevelName;
             case "touch":
             case "drag":

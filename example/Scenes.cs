@@ -22,6 +22,14 @@ public static class Scenes
         Player.scenes["Ball"] = ball;
     }
 
+    // Runs the frame that loads the level, then the scene's first frame.
+    public static void load(string level)
+    {
+        Application.LoadLevel(level);
+        Player.Frame();
+        Player.Frame();
+    }
+
     // A name, or Parent/Child for a child.
     public static GameObject find(string path)
     {

@@ -5,7 +5,7 @@ public class MenuTests : SceneTest
 {
     public MenuTests()
     {
-        load("Menu");
+        Scenes.load("Menu");
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class RunnerTests : SceneTest
 
     private void start(string level)
     {
-        load(level);
+        Scenes.load(level);
         body = find("Runner");
         touch(0, 0);
     }
@@ -22,7 +22,7 @@ public class RunnerTests : SceneTest
     [Fact]
     public void JumpRunStartsOnTheFirstTapCountsAndEndsOnceBelowTheScreen()
     {
-        load("Runner");
+        Scenes.load("Runner");
         float block = x("block_2"), cloud = x("Cloud"), hills = x("Hills");
         Player.Wait(0.5f);
         Assert.Equal(block, x("block_2"));
@@ -64,7 +64,7 @@ public class RunnerTests : SceneTest
     [Fact]
     public void CoinComesInAtABonusHeightAndIsCollected()
     {
-        load("Runner");
+        Scenes.load("Runner");
         body = find("Runner");
         body.GetComponent<Runner>().bonusFrequency = 0.1f;
         touch(0, 0);
@@ -81,17 +81,17 @@ public class RunnerTests : SceneTest
     [Fact]
     public void VehicleShowsTheSelectedSprite()
     {
-        load("Runner");
+        Scenes.load("Runner");
         Assert.Equal("car", find("Runner").GetComponent<SpriteRenderer>().sprite.name);
         new StorageItems(3).setIndexSelected(2);
-        load("Runner");
+        Scenes.load("Runner");
         Assert.Equal("truck", find("Runner").GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
     public void EvadeFloatsUntilTheFirstTapFlapsAndEndsOnHittingABlock()
     {
-        load("Evade");
+        Scenes.load("Evade");
         body = find("Runner");
         Rigidbody2D rigidbody = body.GetComponent<Rigidbody2D>();
         Player.Wait(0.5f);

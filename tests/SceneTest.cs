@@ -14,13 +14,6 @@ public abstract class SceneTest
         Console.SetOut(output);
     }
 
-    protected static void load(string level)
-    {
-        Application.LoadLevel(level);
-        Player.Frame();
-        Player.Frame();
-    }
-
     protected static GameObject find(string path)
     {
         return Scenes.find(path);

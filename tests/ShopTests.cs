@@ -27,7 +27,7 @@ public class ShopTests : SceneTest
     public void FreeItemIsOwnedBuyingSpendsUnlocksAndSelectsAndItAllHolds()
     {
         new StoragePoints(GlobalData.COINS_STORAGE_VAR).updatePoints(150);
-        load("Shop");
+        Scenes.load("Shop");
         Assert.Equal("150", coins());
         Assert.True(owned(0));
         Assert.False(owned(1));
@@ -40,7 +40,7 @@ public class ShopTests : SceneTest
         click("Item0");
         assertOnlyChecked(0);
 
-        load("Shop");
+        Scenes.load("Shop");
         Assert.Equal("50", coins());
         Assert.True(owned(1));
         assertOnlyChecked(0);
@@ -50,7 +50,7 @@ public class ShopTests : SceneTest
     public void TooFewCoinsChangeNothingAndAnOwnedItemIsNotChargedAgain()
     {
         new StoragePoints(GlobalData.COINS_STORAGE_VAR).updatePoints(120);
-        load("Shop");
+        Scenes.load("Shop");
         click("Item2");
         Assert.Equal("120", coins());
         Assert.False(owned(2));

@@ -12,7 +12,7 @@ public class ThrowTests : SceneTest
     [Fact]
     public void ArrowAimsFliesTurnsHitsTheTargetAndRestarts()
     {
-        load("Throw");
+        Scenes.load("Throw");
         GameObject arrow = find("Arrow");
         touch(-3, -2);
         Assert.DoesNotContain("aim", output.ToString());
@@ -38,7 +38,7 @@ public class ThrowTests : SceneTest
     [Fact]
     public void PullToTheWrongSideIsClampedToTheRight()
     {
-        load("Throw");
+        Scenes.load("Throw");
         touch(-6, -2);
         touch(-3, -3, TouchPhase.Moved);
         Assert.Contains("angle 63.4", output.ToString());
@@ -47,7 +47,7 @@ public class ThrowTests : SceneTest
     [Fact]
     public void BallBouncesWithASoundOnlyWhenFastAndIsDestroyedAtTheEnd()
     {
-        load("Ball");
+        Scenes.load("Ball");
         Player.Wait(0.5f);
         Assert.DoesNotContain("sound: bounce", output.ToString());
         touch(-5, -3);
