@@ -31,7 +31,7 @@ public class ChangeScene : MonoBehaviour
 
         if(hasFadeTransition)
         {
-            fade = fade.GetComponent<FadeTransition>();
+            fade = fade ? fade.GetComponent<FadeTransition>() : null;
 
             if(!fade) { 
                 Debug.LogError("Add FadeTransition obj, or unselect hasFadeTransition");

@@ -41,12 +41,12 @@ public class TouchEvent : MonoBehaviour
             // The copy is a sibling under the same parent and needs a SpriteRenderer on this
             // object; at the default 0.975, a scale of 2 becomes 1.95.
             pushImage = new GameObject();
+            pushImage.transform.parent = gameObject.transform.parent;
             pushImage.AddComponent<SpriteRenderer>();
             pushImage.GetComponent<SpriteRenderer>().sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
             pushImage.transform.position = transform.position;
 		    pushImage.transform.rotation = transform.rotation;
             pushImage.transform.localScale = transform.localScale * scaleImagePush;
-            pushImage.transform.parent = gameObject.transform.parent;
             pushImage.name = transform.name + "_small";
 
             pushImage.GetComponent<SpriteRenderer>().enabled = false; 

@@ -127,6 +127,7 @@ public class TrajectoryLine : MonoBehaviour {
 
 			GetComponent<Rigidbody2D> ().constraints = RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezeRotation;
 			transform.localPosition = initPosition;
+			transform.localRotation = initRotation;
 
 			GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
 			GetComponent<Rigidbody2D> ().angularVelocity = 0;

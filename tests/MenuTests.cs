@@ -57,4 +57,17 @@ public class MenuTests : SceneTest
         touch(0, -3);
         Assert.Equal(2, count("sound button touched"));
     }
+
+    [Fact]
+    public void SmallCopyUnderAScaledParentKeepsThePushScaleOfTheSpritesSize()
+    {
+        GameObject holder = new GameObject("Holder");
+        holder.transform.localScale = new Vector3(2, 2, 1);
+        GameObject button = new GameObject("Scaled");
+        button.transform.parent = holder.transform;
+        button.AddComponent<SpriteRenderer>();
+        button.AddComponent<TouchEvent>().scaleInTouch = true;
+        Player.Frame();
+        Assert.Equal(button.transform.lossyScale * 0.975f, find("Scaled_small").transform.lossyScale);
+    }
 }

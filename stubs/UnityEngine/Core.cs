@@ -182,17 +182,29 @@ namespace UnityEngine
             set { localRotation = value; }
         }
 
-        // Keeps the world position, as Unity does.
+        public Vector3 lossyScale
+        {
+            get
+            {
+                Vector3 outer = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
+                return new Vector3(outer.x * localScale.x, outer.y * localScale.y, outer.z * localScale.z);
+            }
+        }
+
+        // Keeps the world position and scale, as Unity does.
         public Transform parent
         {
             get { return parentTransform; }
             set
             {
                 Vector3 world = position;
+                Vector3 scale = lossyScale;
                 parentTransform?.children.Remove(this);
                 parentTransform = value;
                 value?.children.Add(this);
                 position = world;
+                Vector3 outer = value == null ? new Vector3(1, 1, 1) : value.lossyScale;
+                localScale = new Vector3(scale.x / outer.x, scale.y / outer.y, scale.z / outer.z);
             }
         }
 
