@@ -41,7 +41,7 @@ public class Ball : MonoBehaviour {
         // relative speed is at most 2.
         if (coll.relativeVelocity.magnitude > 2 && coll.gameObject.name == "Ground")
         {
-            bounceSound.GetComponent<AudioSource>().Play();
+            bounceSound.Play();
         }
     }
 }

@@ -36,7 +36,7 @@ public class ChangeScene : MonoBehaviour
             if(!fade) { 
                 Debug.LogError("Add FadeTransition obj, or unselect hasFadeTransition");
             } else {
-                fade = Instantiate(fade, fade.transform.position, Quaternion.identity) as FadeTransition;
+                fade = Instantiate(fade, fade.transform.position, Quaternion.identity);
                 fade.onFadeOut(LoadScene); 
                 button.onClick.AddListener(() => { fade.BeginFade(); if(sound!= null) audio.Play(); });
             }

@@ -65,14 +65,14 @@ public class Runner : MonoBehaviour {
 
 		if (runnerType == RunnerType.RunnerJump) {
 			for (int i = 0; i < blocks.Length; i++) {
-				blocks [i] = Instantiate (sampleBlock, sampleBlock.transform.position, sampleBlock.transform.rotation) as Block;
+				blocks [i] = Instantiate (sampleBlock, sampleBlock.transform.position, sampleBlock.transform.rotation);
 				blocks [i].name = "block_" + (i + 1);
 				initInWorldBlock (blocks [i], i);
 			}
 			vehicle.addActionOnCollisionEnter2D (isVehicleGround);
 		} else if (runnerType == RunnerType.RunnerEvade) {
 			for (int i = 0; i < blocks.Length; i++) {
-				blocks [i] = Instantiate (sampleBlock, sampleBlock.transform.position, sampleBlock.transform.rotation) as Block;
+				blocks [i] = Instantiate (sampleBlock, sampleBlock.transform.position, sampleBlock.transform.rotation);
 				blocks [i].name = "block_" + (i + 1);
 				reinitBlock (blocks [i]);
 			}
@@ -100,7 +100,7 @@ public class Runner : MonoBehaviour {
 			Debug.LogError ("No is vehicle");
 		}
 
-		bonusImage = Instantiate (bonusImage, bonusImage.transform.position, bonusImage.transform.rotation) as Block;
+		bonusImage = Instantiate (bonusImage, bonusImage.transform.position, bonusImage.transform.rotation);
 		bonusImage.name = "coin";
 		reinitBlock (bonusImage);
 

@@ -115,7 +115,7 @@ public class TouchEvent : MonoBehaviour
         touchOn = Physics2D.Raycast(touchPosition, Vector2.zero);
 
         // Matching by name means another object with the same name also counts as this button.
-        if(touchOn && touchOn.transform.gameObject.name == transform.gameObject.name) {
+        if(touchOn && touchOn.transform.gameObject.name == gameObject.name) {
             if(!isTouched) {
                 audio.Stop();
                 audio.Play();

@@ -69,7 +69,7 @@ public class TrajectoryLine : MonoBehaviour {
 
 		trajectory_sprites = new GameObject[segmentCount];
 		for (int i = 0; i < segmentCount; i++) {
-			trajectory_sprites [i] = Instantiate (prefabSampleSprite, new Vector3 ((float)i, 1, 0), Quaternion.identity) as GameObject;
+			trajectory_sprites [i] = Instantiate (prefabSampleSprite, new Vector3 (i, 1, 0), Quaternion.identity);
 			trajectory_sprites [i].SetActive (false);
 		}
 		Destroy (prefabSampleSprite);
@@ -150,9 +150,9 @@ public class TrajectoryLine : MonoBehaviour {
 					open = true;
 				} else if (trajectoryType == TrajectoryType.InObject) {
 					touchGameObejcts = Physics2D.Raycast (touchPosition, Vector2.zero);
-					open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == transform.gameObject.name;
+					open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == gameObject.name;
 					if (!open && hasExtraTouchArea) {
-						open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == extraTouchArea.gameObject.name;
+						open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == extraTouchArea.name;
 					}
 				}
 				if (open) {
@@ -219,7 +219,7 @@ public class TrajectoryLine : MonoBehaviour {
 		}
 		distance = Vector2.Distance (transform.position, new Vector2 (tmpTouchPosition.x + 3, tmpTouchPosition.y));
 
-		segmentScale = (distance) / (float)segmentCount;
+		segmentScale = distance / segmentCount;
 
 		slingshotMiddleVector = new Vector3 ((transform.position.x + tmpTouchPosition.x) / 2, (transform.position.y + tmpTouchPosition.y) / 2, 0);
 
@@ -263,7 +263,7 @@ public class TrajectoryLine : MonoBehaviour {
 
 	private void hiddenBallGuide () {
 		for (int i = 0; i < segmentCount; i++) {
-			trajectory_sprites [i].gameObject.SetActive (false);
+			trajectory_sprites [i].SetActive (false);
 		}
 	}
 

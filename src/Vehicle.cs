@@ -20,7 +20,7 @@ public class Vehicle : MonoBehaviour
 
         if(sprites.Length > 0)
         {
-            spriteRenderer = (vehicle.GetComponent<Renderer>() as SpriteRenderer);
+            spriteRenderer = vehicle.GetComponent<SpriteRenderer>();
             // Building the storage object also seeds any missing saved entries for sprites.Length
             // items.
             storageItems = new Helpers.StorageItems(sprites.Length);
