@@ -20,7 +20,6 @@ public class ItemShop : MonoBehaviour
 
     private GameObject vehicle;
     private GameObject lockPanel;
-    private Color color;
     private GameObject[] checkmarks;
 
     void Start()
@@ -78,9 +77,7 @@ public class ItemShop : MonoBehaviour
         
         if(vehicle != null)
         {
-            color = vehicle.GetComponent<Image>().color;
-            color = new Color(1f, 1f, 1f, 1f);
-            vehicle.GetComponent<Image>().color = color;
+            vehicle.GetComponent<Image>().color = Color.white;
         }
 
         lockPanel = item.transform.Find("LockPanel").gameObject;

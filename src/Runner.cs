@@ -151,14 +151,12 @@ public class Runner : MonoBehaviour {
 		if (state == START) {
 			timeLapse += Time.deltaTime;
 			if (timeLapse > blockTimeFrequency) {
-				blockTimeFrequency = blockTimeFrequency;
 				generate ();
 				timeLapse = UnityEngine.Random.Range (-0.2f, 0.2f);
 			}
 
 			bonusTimeLapse += Time.deltaTime;
 			if (bonusTimeLapse > bonusFrequency) {
-				bonusFrequency = bonusFrequency;
 				generateBonus ();
 				bonusTimeLapse = UnityEngine.Random.Range (-5f, 5f);
 			}
@@ -246,9 +244,7 @@ public class Runner : MonoBehaviour {
 		block.state = Block.INIT;
 		Vector2 offset = new Vector2 (block.getWidth (), 0);
 		Vector2 rightPositionInWorld = Camera.main.ScreenToWorldPoint (new Vector2 (Screen.width, Screen.height / 2));
-		Vector2 blockPositionInWorld = block.gameObject.transform.position;
-		blockPositionInWorld = rightPositionInWorld + offset;
-		block.gameObject.transform.position = blockPositionInWorld;
+		block.gameObject.transform.position = rightPositionInWorld + offset;
 	}
 
 	private void activeBlock (Block block, float postionY) {

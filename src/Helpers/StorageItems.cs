@@ -94,7 +94,7 @@ namespace Helpers
         public bool getItem(int index)
         {
             // Any nonzero stored value counts as owned.
-            return items[index] == 0 ? false : true;
+            return items[index] != 0;
         }
 
         public void setIndexSelected(int i)
