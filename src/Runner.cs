@@ -233,7 +233,7 @@ public class Runner : MonoBehaviour {
 	}
 
 	private void initInWorldBlock (Block block, int i) {
-		Vector2 originPositionInWorld = Camera.main.ScreenToWorldPoint (new Vector2 (0, 0));
+		Vector2 originPositionInWorld = Camera.main.ScreenToWorldPoint (Vector2.zero);
 		Vector2 blockPositionInWorld = block.gameObject.transform.position;
 		blockPositionInWorld.x = originPositionInWorld.x + block.getWidth () * i;
 		block.gameObject.transform.position = blockPositionInWorld;

@@ -129,7 +129,7 @@ public class TrajectoryLine : MonoBehaviour {
 			transform.localPosition = initPosition;
 			transform.localRotation = initRotation;
 
-			GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, 0);
+			GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 			GetComponent<Rigidbody2D> ().angularVelocity = 0;
 			GetComponent<Rigidbody2D> ().isKinematic = false;
 
