@@ -68,8 +68,8 @@ public class FadeTransition : MonoBehaviour
 		fadeDir = -1;
 	}
 
-	public void onFadeOut(FadeOutCallback fadeOnCallback)
+	public void onFadeOut(FadeOutCallback fadeOutCallback)
     {
-        this.fadeOutCallback = fadeOnCallback;
+        this.fadeOutCallback = fadeOutCallback;
     }
 }

@@ -247,9 +247,9 @@ public class Runner : MonoBehaviour {
 		block.gameObject.transform.position = rightPositionInWorld + offset;
 	}
 
-	private void activeBlock (Block block, float postionY) {
+	private void activeBlock (Block block, float positionY) {
 		Vector2 blockPositionInWorld = block.gameObject.transform.position;
-		blockPositionInWorld.y = postionY;
+		blockPositionInWorld.y = positionY;
 		block.gameObject.transform.position = blockPositionInWorld;
 		moveBlock (block);
 	}
@@ -257,10 +257,10 @@ public class Runner : MonoBehaviour {
 	private void moveBlock (Block block) {
 		Vector2 blockPositionInWorld = block.gameObject.transform.position;
 		Vector2 originPositionInWorld = Camera.main.ScreenToWorldPoint (new Vector2 (0, Screen.height / 2));
-		float destinyPositionX = originPositionInWorld.x - block.getWidth () / 2;
-		float animationTime = Mathf.Abs (blockPositionInWorld.x - destinyPositionX) / runnerVelocity;
+		float destinationPositionX = originPositionInWorld.x - block.getWidth () / 2;
+		float animationTime = Mathf.Abs (blockPositionInWorld.x - destinationPositionX) / runnerVelocity;
 		block.state = Block.MOVE;
-		block.gameObject.transform.DOMoveX (destinyPositionX, animationTime).SetId (animationName + block.name).SetEase(Ease.Linear).OnComplete (() => {
+		block.gameObject.transform.DOMoveX (destinationPositionX, animationTime).SetId (animationName + block.name).SetEase(Ease.Linear).OnComplete (() => {
 			reinitBlock (block);
 		});
 	}

@@ -44,7 +44,7 @@ public class TrajectoryLine : MonoBehaviour {
 	private Vector3 slingshotMiddleVector;
 	private Collider _hitObject;
 	private GameObject[] trajectory_sprites;
-	private RaycastHit2D touchGameObejcts;
+	private RaycastHit2D touchHit;
 	private bool isGameObjectTouched;
 	private Vector2 tmpTouchPosition;
 	private bool hasExtraTouchArea;
@@ -149,10 +149,10 @@ public class TrajectoryLine : MonoBehaviour {
 				if (trajectoryType == TrajectoryType.InScreen) {
 					open = true;
 				} else if (trajectoryType == TrajectoryType.InObject) {
-					touchGameObejcts = Physics2D.Raycast (touchPosition, Vector2.zero);
-					open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == gameObject.name;
+					touchHit = Physics2D.Raycast (touchPosition, Vector2.zero);
+					open = touchHit && touchHit.transform.gameObject.name == gameObject.name;
 					if (!open && hasExtraTouchArea) {
-						open = touchGameObejcts && touchGameObejcts.transform.gameObject.name == extraTouchArea.name;
+						open = touchHit && touchHit.transform.gameObject.name == extraTouchArea.name;
 					}
 				}
 				if (open) {
@@ -186,14 +186,14 @@ public class TrajectoryLine : MonoBehaviour {
 			}
 		}
 		if (state == POINT) {
-			calculatingTrajectroy (touchPosition);
+			calculateTrajectory (touchPosition);
 			if (hasTrajectoryLine) {
 				simulatePath ();
 			}
 		}
 	}
 
-	private void calculatingTrajectroy(Vector2 touchPosition) {
+	private void calculateTrajectory(Vector2 touchPosition) {
 		if (trajectoryType == TrajectoryType.InScreen) {
 			if (touchPosition.x < transform.position.x) {
 				touchPosition.x = transform.position.x;
